@@ -133,6 +133,8 @@ help, quit";
                     TextMeshProUGUI t => $" text='{t.text}'",
                     Text t => $" text='{t.text}'",
                     Image i => $" fill={i.fillAmount:0.###}",
+                    SpriteRenderer r => r.flipX ? " flipX" : "",
+                    Renderer r => $" offset={r.material.mainTextureOffset}",
                     Animator a => (a.triggers.Count > 0 ? " triggers=" + string.Join(",", a.triggers) : "")
                         + string.Concat(a.bools.Select(b => $" {b.Key}={b.Value}")),
                     SettingsMenu m => $" music Volume={Volume(m._audioMixerMusic)} sounds Volume={Volume(m._audioMixerEffects)}",

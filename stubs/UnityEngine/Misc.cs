@@ -41,18 +41,20 @@ namespace UnityEngine
         /// <summary>Every error and exception logged, so a host or test can see them.</summary>
         public static readonly List<string> Errors = new List<string>();
         static string last;
+        static int lastFrame;
 
         public static void Log(object message) => Write(Console.Out, message?.ToString());
         public static void LogError(object message) { Errors.Add(message?.ToString()); Write(Console.Error, message?.ToString()); }
         internal static void LogException(Exception e, string where) => LogError(e.GetType().Name + ": " + e.Message + " (in " + where + ")");
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 
-        // Repeats of the line just written are collapsed, as the editor's console can.
+        // A line repeated frame after frame is written once, as the editor's console collapses it.
         static void Write(TextWriter to, string line)
         {
-            if (line == last) return;
+            bool repeat = line == last && Time.frameCount - lastFrame <= 1;
             last = line;
-            to.WriteLine(line);
+            lastFrame = Time.frameCount;
+            if (!repeat) to.WriteLine(line);
         }
     }
 
