@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Starts the example host in a fresh data folder and drives it with its own commands.</summary>
@@ -19,5 +20,22 @@ public static class Game
         string output = "";
         foreach (var c in commands) output += Program.Execute(c);
         return output;
+    }
+}
+
+public static class Screen
+{
+    /// <summary>True when an active object has this exact name.</summary>
+    public static bool Shows(string name) => Object.FindObjectsOfType<Transform>().Any(t => t.gameObject.name == name);
+
+    /// <summary>What the game printed to the console while the commands ran.</summary>
+    public static string Printed(params string[] commands)
+    {
+        var before = System.Console.Out;
+        var output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        try { Game.Do(commands); }
+        finally { System.Console.SetOut(before); }
+        return output.ToString();
     }
 }

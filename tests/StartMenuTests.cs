@@ -5,16 +5,14 @@ using Xunit;
 
 public class StartMenuTests
 {
-    static bool Shown(string name) => Object.FindObjectsOfType<Transform>().Any(t => t.gameObject.name == name);
-
     [Fact]
     public void StartMenuOpensWithMusicHiddenPopupsLightsAndFallingDeco()
     {
         Game.Start();
         Game.Do("wait 5");
-        Assert.True(Shown("MenuMusic"));
-        Assert.False(Shown("Universo1PopUp") || Shown("TutorialPrompt") || Shown("SettingsPopUp") || Shown("IconoTienda"));
-        Assert.True(Shown("Semaforo120kRojo") && Shown("SemaforoUniversoUnoRojo"));
+        Assert.True(Screen.Shows("MenuMusic"));
+        Assert.False(Screen.Shows("Universo1PopUp") || Screen.Shows("TutorialPrompt") || Screen.Shows("SettingsPopUp") || Screen.Shows("IconoTienda"));
+        Assert.True(Screen.Shows("Semaforo120kRojo") && Screen.Shows("SemaforoUniversoUnoRojo"));
         Assert.Contains("DecoMeteor", Game.Do("list SmallMeteor"));
         Assert.Contains("ExpEffect(Clone)", Game.Do("list ExpEffect"));
         Assert.Contains("AnimacionTren", Game.Do("list AnimacionTren"));
@@ -29,10 +27,10 @@ public class StartMenuTests
         File.WriteAllText(data + "/player.met", "{\"_totalScore\":130000,\"_UniverseOnePassed\":true}");
         Game.Start(data);
         Game.Do("wait 0.1");
-        Assert.True(Shown("Semaforo120kVerde") && Shown("Semaforo300kRojo") && Shown("SemaforoUniversoUnoVerde") && Shown("SemaforoUniversoDosRojo"));
+        Assert.True(Screen.Shows("Semaforo120kVerde") && Screen.Shows("Semaforo300kRojo") && Screen.Shows("SemaforoUniversoUnoVerde") && Screen.Shows("SemaforoUniversoDosRojo"));
         File.WriteAllText(data + "/player.met", "{\"_totalScore\":300000,\"_UniverseTwoPassed\":true}");
         Game.Start(data);
         Game.Do("wait 0.1");
-        Assert.True(Shown("Semaforo120kVerde") && Shown("Semaforo300kVerde") && Shown("SemaforoUniversoUnoRojo") && Shown("SemaforoUniversoDosVerde"));
+        Assert.True(Screen.Shows("Semaforo120kVerde") && Screen.Shows("Semaforo300kVerde") && Screen.Shows("SemaforoUniversoUnoRojo") && Screen.Shows("SemaforoUniversoDosVerde"));
     }
 }

@@ -55,9 +55,10 @@ namespace UnityEngine
             Time.deltaTime = FrameSeconds * Time.timeScale;
             time += Time.deltaTime;
             Input.BeginFrame();
-            PhysicsStep();
+            // As in Unity's player loop, scripts not started yet start before the physics step.
             foreach (var mb in Behaviours().ToList())
                 if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start", null); }
+            PhysicsStep();
             foreach (var mb in Behaviours().ToList())
                 if (mb.started && Runs(mb)) Call(mb, "Update", null);
             foreach (var inv in invokes.Where(i => Due(i.due)).OrderBy(i => i.due).ThenBy(i => i.order).ToList())
