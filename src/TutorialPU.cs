@@ -49,6 +49,8 @@ public class TutorialPU : MonoBehaviour
         {
             // Score is added for either power-up before the tutorial advances.
             FindObjectOfType<GameSession>().AddScore(_PUscoreValue);
+            // Off at once, or this frame's Update would show the grounded step again.
+            enabled = false;
 
             if(_derecha)
             {

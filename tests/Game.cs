@@ -39,3 +39,20 @@ public static class Screen
         return output.ToString();
     }
 }
+
+public static class Play
+{
+    public static float X(string name) => Object.FindObjectsOfType<Transform>().First(t => t.gameObject.name == name).position.x;
+
+    /// <summary>Walks the player under the named object with the stick and fires until it is gone.</summary>
+    public static void ShootDown(string target, int maxFrames = 6000)
+    {
+        for (int frame = 0; frame < maxFrames && Screen.Shows(target); frame++)
+        {
+            float dx = X(target) - X("Player");
+            if (System.Math.Abs(dx) > 0.2f) Game.Do("stick " + System.Math.Sign(dx), "wait 0.02");
+            else Game.Do("stick 0", "fire", "wait 0.25");
+        }
+        Game.Do("stick 0");
+    }
+}
