@@ -44,15 +44,33 @@ public static class Play
 {
     public static float X(string name) => Object.FindObjectsOfType<Transform>().First(t => t.gameObject.name == name).position.x;
 
-    /// <summary>Walks the player under the named object with the stick and fires until it is gone.</summary>
-    public static void ShootDown(string target, int maxFrames = 6000)
+    public static GameObject Find(string prefix) =>
+        Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name.StartsWith(prefix));
+
+    /// <summary>Runs frames until the condition holds or the seconds are up; true when it holds.</summary>
+    public static bool WaitFor(System.Func<bool> done, float seconds)
     {
-        for (int frame = 0; frame < maxFrames && Screen.Shows(target); frame++)
+        for (int i = 0; i < seconds * 50 && !done(); i++) Game.Do("wait 0.02");
+        return done();
+    }
+
+    public static void WalkTo(float x)
+    {
+        for (int i = 0; i < 500 && System.Math.Abs(x - X("Player")) > 0.1f; i++)
+            Game.Do("stick " + System.Math.Sign(x - X("Player")), "wait 0.02");
+        Game.Do("stick 0");
+    }
+
+    /// <summary>Walks the player under the target with the stick and fires until it is gone.</summary>
+    public static void ShootDown(GameObject target, int maxFrames = 6000)
+    {
+        for (int frame = 0; frame < maxFrames && target != null && target.activeInHierarchy; frame++)
         {
-            float dx = X(target) - X("Player");
+            float dx = target.transform.position.x - X("Player");
             if (System.Math.Abs(dx) > 0.2f) Game.Do("stick " + System.Math.Sign(dx), "wait 0.02");
             else Game.Do("stick 0", "fire", "wait 0.25");
         }
         Game.Do("stick 0");
     }
+
 }

@@ -29,7 +29,7 @@ public class TutorialTests
         Assert.False(Screen.Shows("TituloPaso4b"));
         Game.Do("stick 1", "wait 2.75", "stick 0", "fire", "wait 0.7");
         Assert.True(Screen.Shows("TituloPaso4b") && !Screen.Shows("TituloPaso4a"));
-        Play.ShootDown("Diana");
+        Play.ShootDown(Object.FindObjectOfType<TutorialDiana>().gameObject);
         Assert.True(Screen.Shows("TextoPaso6a") && !Screen.Shows("Controles") && !Screen.Shows("TituloPaso4b"));
         Assert.Equal(100, Player._municion);
 
