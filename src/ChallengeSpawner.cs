@@ -42,12 +42,11 @@ public class ChallengeSpawner : MonoBehaviour {
     IEnumerator Challenge1() {
         
         
-            // The start index is 0 to 2, so 1 to 3 fewer waves run than the list length, and every
-            // wave uses the first config in the list.
+            // The start index is 0 to 2; the waves from there to the end of the list run in order.
             int _randomStartWave = Random.Range(0, 3); 
             _startingWave = _randomStartWave;
             for (int _waveIndex = _startingWave; _waveIndex < _wavesPrices.Count; _waveIndex++) {
-                var _currentWave = _wavesPrices[0];
+                var _currentWave = _wavesPrices[_waveIndex];
                 yield return StartCoroutine(WavesinChallenge1(_currentWave));
             }
         

@@ -61,16 +61,16 @@ public static class Play
         Game.Do("stick 0");
     }
 
-    /// <summary>Walks the player under the target with the stick and fires until it is gone.</summary>
-    public static void ShootDown(GameObject target, int maxFrames = 6000)
+    /// <summary>Walks the player under the target with the stick and fires until it is gone (or done).</summary>
+    public static void ShootDown(GameObject target, System.Func<bool> done = null, int maxFrames = 6000, float minX = -5f, float maxX = 5f)
     {
-        for (int frame = 0; frame < maxFrames && target != null && target.activeInHierarchy; frame++)
+        for (int frame = 0; frame < maxFrames && target != null && target.activeInHierarchy && !(done?.Invoke() ?? false); frame++)
         {
-            float dx = target.transform.position.x - X("Player");
+            float x = target.transform.position.x, dx = Mathf.Clamp(x, minX, maxX) - X("Player");
+            if (x != Mathf.Clamp(x, minX, maxX) && System.Math.Abs(dx) <= 0.2f) { Game.Do("wait 0.02"); continue; }
             if (System.Math.Abs(dx) > 0.2f) Game.Do("stick " + System.Math.Sign(dx), "wait 0.02");
             else Game.Do("stick 0", "fire", "wait 0.25");
         }
         Game.Do("stick 0");
     }
-
 }
