@@ -52,6 +52,10 @@ public class LastLevelU1 : MonoBehaviour
             _snakeStand.SetActive(true);
         }
     }
+    void DisableEffects()
+    {
+        _lastLevelLight.SetActive(false);
+    }
     public void TheEnd()
     {
         _gameEnd = true;

@@ -31,6 +31,12 @@ public class LevelTests
         Game.Do("wait 0.1");
         Assert.Equal(100, Session._score);
         Assert.Contains("text='100'", Game.Do("list PuntosDisplay"));
+        var effect = Play.Find("ScoreEffect(").transform;
+        float risen = effect.position.y;
+        Game.Do("wait 1");
+        Assert.True(effect.position.y > risen + 1.5f);
+        Game.Do("wait 0.8");
+        Assert.False(Screen.Shows("ScoreEffect(Clone)"));
 
         Play.WalkTo(0);
         Play.ShootDown(Object.FindObjectOfType<BigMeteor>().gameObject);
@@ -39,6 +45,7 @@ public class LevelTests
         Assert.True(Screen.Shows("Az") && !Screen.Shows("LevelUI"));
         Assert.Contains("triggers=NextLevelAnimation", Game.Do("list NextLevelCanvas"));
         Assert.Contains("\"_totalScore\":100", File.ReadAllText(Game.Data + "/player.met"));
+        Assert.False(Session._UniverseOnePassed);
 
         Assert.Contains("interstitial", Screen.Printed("click ManagerScenes.LoadStartScene2", "wait 0.1"));
         Assert.Equal("Level2", Scene);
