@@ -282,22 +282,23 @@ namespace UnityEngine
             return root;
         }
 
+        /// <summary>A copy's own value: references into the copied hierarchy point at the copies, collections are new.</summary>
         static object Remap(object value, Dictionary<object, object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+            if (value is Array a)
             {
                 var copy = (Array)a.Clone();
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
                 return copy;
             }
-            if (value is IList list && value.GetType().IsGenericType &&
-                typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+            if (value is IList list && value.GetType().IsGenericType)
             {
                 var copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (var item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            if (value is IDictionary dictionary) return Activator.CreateInstance(value.GetType(), dictionary);
             return value;
         }
 
