@@ -39,7 +39,10 @@ public class LevelTests
         Assert.False(Screen.Shows("ScoreEffect(Clone)"));
 
         Play.WalkTo(0);
-        Play.ShootDown(Object.FindObjectOfType<BigMeteor>().gameObject);
+        var big = Object.FindObjectOfType<BigMeteor>();
+        Play.ShootDown(big.gameObject, () => big._resistenciaBar.fillAmount < 1f);
+        Assert.Equal(2900f / 3000f, big._resistenciaBar.fillAmount, 3);
+        Play.ShootDown(big.gameObject);
         Game.Do("wait 0.8");
         Assert.Equal(100, Session._totalScore);
         Assert.True(Screen.Shows("Az") && !Screen.Shows("LevelUI"));
