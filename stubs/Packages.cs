@@ -67,7 +67,6 @@ namespace GoogleMobileAds.Api
         bool loaded;
         public InterstitialAd(string adUnitId) { unitId = adUnitId; }
         public void LoadAd(AdRequest request) => loaded = request != null;
-        public bool IsLoaded() => loaded;
         public void Show()
         {
             if (loaded) Console.WriteLine("Ads: interstitial " + unitId + " shown");

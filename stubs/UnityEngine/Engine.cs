@@ -91,7 +91,7 @@ namespace UnityEngine
         static void Load(string name)
         {
             foreach (var go in objects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(go);
-            activeScene = new Scene(name, BuildList.IndexOf(name));
+            activeScene = new Scene(name);
             var first = components.Count;
             loading = true;
             try
@@ -242,7 +242,6 @@ namespace UnityEngine
         internal static T Copy<T>(T original, Vector3? position) where T : Object
         {
             if (original is GameObject go) return (T)(Object)CopyTree(go, position);
-            if (original is Component c) return (T)(Object)CopyTree(c.gameObject, position).GetComponent<Component>();
             return (T)original.CloneShallow();
         }
 
