@@ -59,6 +59,7 @@ public class PriceChallengeLluvia : MonoBehaviour
     public bool _switch;
     public bool _isAttacking;
     private bool _grounded;
+    private bool _isDamaging;
     private CameraEffects _shake;
 
     void Start()
@@ -89,7 +90,7 @@ public class PriceChallengeLluvia : MonoBehaviour
         {
             Move();
         }
-        if(_isAttacking)
+        if(_isAttacking && !_isDamaging)
         {
             _Attacking();
         }
@@ -165,8 +166,8 @@ public class PriceChallengeLluvia : MonoBehaviour
     void _Attacking()
     {
         
-        // Both branches do the same thing; a new coroutine starts every frame while _isAttacking,
-        // so contact damage repeats each frame after a 0.07 s delay.
+        // Both branches do the same thing; a new coroutine starts once the last one is done, so
+        // contact damage repeats every 0.07 s, whatever the frame rate.
         if(!_grounded)
         {
             StartCoroutine(AttackingDamage());
@@ -233,6 +234,7 @@ public class PriceChallengeLluvia : MonoBehaviour
     IEnumerator AttackingDamage()
     {
         // Always uses the falling damage value; _damageValueAttacking is never read here.
+        _isDamaging = true;
         _damageValue = _damageValueFalling;        
         yield return new WaitForSeconds(0.07f);
         // Damages only if contact still holds after the delay, so leaving within 0.07 s avoids
@@ -242,6 +244,7 @@ public class PriceChallengeLluvia : MonoBehaviour
             FindObjectOfType<Player>().GetDamageChallenge(_damageValue);
 
         }
+        _isDamaging = false;
     }
 
     IEnumerator ChangeSwithctoTRUE()

@@ -102,6 +102,15 @@ public class CardTests
         Play.WalkTo(Landed().transform.position.x);
         Game.Do("wait 0.1");
         Assert.True(Player._municion >= ammo + 20);
+        PriceChallengeLluvia Attacker() => Object.FindObjectsOfType<PriceChallengeLluvia>()
+            .FirstOrDefault(p => p.transform.position.y < -1.5f && p.transform.position.x > -1.5f && p.transform.position.x < 2f);
+        float Life() => float.Parse(Game.Do("state").Split("life=")[1], System.Globalization.CultureInfo.InvariantCulture);
+        Assert.True(Play.WaitFor(() => Attacker() != null, 15));
+        Play.WalkTo(Attacker().transform.position.x);
+        float life = Life();
+        for (int i = 0; i < 50 && Attacker() != null; i++)
+            Game.Do("stick " + System.Math.Sign(Attacker().transform.position.x - Play.X("Player")), "wait 0.02");
+        Assert.InRange(life - Life(), 1, 25);
         Assert.True(Play.WaitFor(() => !Screen.Shows("Timer"), 20));
         Game.Do("wait 0.1");
         Assert.False(Clone("GoodPriceLluvia") || Clone("BadPriceLluvia") || Clone("PremioChallenge2"));
