@@ -20,6 +20,7 @@ public class Spawner : MonoBehaviour
     [SerializeField] private GameObject[] _powerUp;
 
     private bool _courutineisPaused;
+    private Coroutine _ordenarIncremento;
     [Header("Caractaristicas Spawner")]
     [SerializeField] private float _segundosPowerUpPe = 1.8f;
     [SerializeField] private float _segundosPowerUpWe = 1.8f;
@@ -45,7 +46,7 @@ public class Spawner : MonoBehaviour
         Instantiate(_meteorGrande[_randomMeteor]); //Crea al dragon que se encuentra en la misma escena del universo
         StartCoroutine(SmallmeteorsSpawn());
         StartCoroutine(PowerUps());
-        StartCoroutine(OrdenarIncremento());
+        _ordenarIncremento = StartCoroutine(OrdenarIncremento());
     }
 
     private IEnumerator SmallmeteorsSpawn() //crea metoritoso pequeño luego de un tiempo determindao y de forma random
@@ -96,6 +97,7 @@ public class Spawner : MonoBehaviour
     public void SpawnerStopEnemies()
     {
         _courutineisPaused = true;
+        StopCoroutine(_ordenarIncremento);
     }
 
     public void SpawnerPlay() //resetea la program
@@ -106,9 +108,8 @@ public class Spawner : MonoBehaviour
     {
        
         _courutineisPaused = false;
-        // Starts the speed-up chain again after a pause, since OrdenarIncremento ends without
-        // re-scheduling if it finds the spawner paused.
-        StartCoroutine(OrdenarIncremento());
+        // Starts the speed-up chain again after a pause, since the pause stopped it.
+        _ordenarIncremento = StartCoroutine(OrdenarIncremento());
     }
     /// <summary>
     /// Every _segundosIncremento seconds this calls IncrementandoVelocidad, which starts it again,
@@ -136,6 +137,6 @@ public class Spawner : MonoBehaviour
             float _incrementandoVelocidad = _segundosMeteoritoActualizado *0.98f;
             _segundosMeteoritoActualizado = _incrementandoVelocidad;
             _segundosMeteorito = _segundosMeteoritoActualizado;
-            StartCoroutine(OrdenarIncremento());
+            _ordenarIncremento = StartCoroutine(OrdenarIncremento());
     }
 }

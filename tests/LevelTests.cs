@@ -97,6 +97,10 @@ public class LevelTests
         Assert.Equal(1.764f, Interval(), 4);
         Game.Do("wait 10");
         Assert.Equal(1.72872f, Interval(), 4);
+        Game.Do("click Spawner.SpawnerStopEnemies", "wait 1", "click Spawner.SpawnerPlay", "wait 11");
+        Assert.Equal(1.72872f, Interval(), 4);
+        Game.Do("wait 1");
+        Assert.Equal(1.6941456f, Interval(), 4);
     }
 
     [Fact]
