@@ -63,7 +63,12 @@ public class LastLevelU1 : MonoBehaviour
     }
     void DestroySnakes()
     {
-        FindObjectOfType<Snake>().DestroySnake();
+        // Once the snake is gone (or before it was born) there is none to find.
+        Snake snake = FindObjectOfType<Snake>();
+        if (snake != null)
+        {
+            snake.DestroySnake();
+        }
     }
 
 

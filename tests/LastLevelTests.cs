@@ -109,5 +109,6 @@ public class LastLevelTests
         Assert.Null(Snake);
         Game.Do("wait 2.1");
         Assert.False(Screen.Shows("FloorSnake"));
+        Assert.DoesNotContain(Debug.Errors, e => e.Contains("LastLevelU1"));
     }
 }
