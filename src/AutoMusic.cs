@@ -6,7 +6,7 @@ public class AutoMusic : MonoBehaviour
 
     private void Start()
     {
-        // Copies the assigned clip once at start; _audio must be set in the inspector.
-        AudioClip audio = Instantiate(_audio, transform.position, Quaternion.identity);
+        // Plays the assigned clip once at start; _audio must be set in the inspector.
+        AudioSource.PlayClipAtPoint(_audio, transform.position);
     }
 }

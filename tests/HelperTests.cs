@@ -36,6 +36,7 @@ public class HelperTests
         Game.Start();
         Game.Do("click ManagerScenes.LoadScene", "wait 0.1", "click ManagerScenes.GameOver", "wait 1.1");
         Assert.Equal("GameOver1", Scene);
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name == "GameOverMusic");
         Game.Do("click IrAInicioDisable.DestroyOnClick", "click textoTembleque.Tembleque", "click GameOverLevelEffects.FromGameOvertoMenu", "wait 0.05");
         Assert.False(Screen.Shows("IrAInicio"));
         Assert.Contains("triggers=Shake", Game.Do("list TextoTembleque"));
