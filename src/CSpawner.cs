@@ -46,7 +46,8 @@ public class CSpawner : MonoBehaviour
         // the cleanup window that the stop opened.
         _isChallengeActive = true;
         _tornadoEffect.Stop();
-        // The tornado object is hidden only if no challenge is active when this 3.7 s timer fires.
+        // The tornado object is hidden only if no moai challenge has started its effect again when
+        // this 3.7 s timer fires.
         Invoke("DeactivateGameObjectTornado", 3.7f);
     }
 
@@ -75,7 +76,7 @@ public class CSpawner : MonoBehaviour
 
     private void DeactivateGameObjectTornado()
     {
-        if (!_isChallengeActive)
+        if (!_tornadoEffect.isPlaying)
         {   
             _tornadoEffectObject.SetActive(false);
         }
