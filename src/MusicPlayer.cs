@@ -46,7 +46,7 @@ public class MusicPlayer : MonoBehaviour
         _objectMenuMusic.SetActive(false);
         _objectU1Music.SetActive(false);
         _grillosBloqueado.SetActive(false);
-        _grillosBloqueado.SetActive(false);
+        _objectPalpitos.SetActive(false);
         _objectLastMusic.SetActive(false);
         
         GetActualSceneMusic();
