@@ -133,7 +133,7 @@ public class Snake : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         DamageDealer damageDealer = other.gameObject.GetComponent<DamageDealer>();
-        if (!_isChallengeOn || !_die) //Cuando this.gameobject detecta una collusion con un objeto que tenga DamageDelear y se active el boss; descuenta la cantidad que se tiene en el damagedelear y lo destruye, adicional genera un efecto de explosion.
+        if (!_isChallengeOn && !_die) //Cuando this.gameobject detecta una collusion con un objeto que tenga DamageDelear y se active el boss; descuenta la cantidad que se tiene en el damagedelear y lo destruye, adicional genera un efecto de explosion.
         {
 
             // Takes damage only from objects tagged "projectile", which must carry a DamageDealer.
