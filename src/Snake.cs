@@ -117,9 +117,9 @@ public class Snake : MonoBehaviour
     private void Shoot()
     {
         // The next shot delay is drawn even when this shot is skipped, so the cycle goes on while
-        // cards are open.
+        // cards are open or a challenge is on.
         float _T = Random.Range(_rangoDisparoMin, _rangoDisparoMax);
-        if (!_die && !_cardsAreOpen)
+        if (!_die && !_cardsAreOpen && !_isChallengeOn)
         {
             _venenoEffect.Stop();
             _lucesRojas.SetActive(true);
