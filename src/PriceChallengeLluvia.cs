@@ -233,9 +233,9 @@ public class PriceChallengeLluvia : MonoBehaviour
     }
     IEnumerator AttackingDamage()
     {
-        // Always uses the falling damage value; _damageValueAttacking is never read here.
+        // Falling damage until it has landed, attacking damage once it walks.
         _isDamaging = true;
-        _damageValue = _damageValueFalling;        
+        _damageValue = _isGrounded ? _damageValueAttacking : _damageValueFalling;        
         yield return new WaitForSeconds(0.07f);
         // Damages only if contact still holds after the delay, so leaving within 0.07 s avoids
         // that hit.
