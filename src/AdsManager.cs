@@ -32,6 +32,12 @@ public class AdsManager : MonoBehaviour
             DontDestroyOnLoad(gameObject);
     }
 
+    void OnDestroy()
+    {
+        // A duplicate that SetupSingleton removes releases the ad its Start loaded.
+        _regularAd.Destroy();
+    }
+
     void RegularAd()
     {
         _regularAd = new InterstitialAd(_regularAdID); //Establecemos el ad

@@ -227,6 +227,8 @@ namespace UnityEngine
             if (go.destroyed) return;
             var all = Subtree(go).ToList();
             go.transform.parent?.children.Remove(go.transform);
+            foreach (var mb in all.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m.awoken).ToList())
+                Call(mb, "OnDestroy", null);
             foreach (var g in all)
             {
                 g.destroyed = true;
