@@ -479,11 +479,12 @@ public class Player : MonoBehaviour
         if (other.gameObject.tag == "PowerUpWe2")
         {
             // Exactly one weapon flag is true at a time. A pending NormalWeapon from an earlier
-            // power-up still fires: take We2 at 0 s and We3 at 4 s, and it reverts at 6 s.
+            // power-up is cancelled, so each weapon lasts its full 6 s.
             _useProjectile002 = true;
             _useProjectile001 = false;
             _useProjectile003 = false;
             _useProjectile004 = false;
+            CancelInvoke("NormalWeapon");
             Invoke("NormalWeapon", 6f);
             Destroy(other.gameObject);
         }
@@ -496,6 +497,7 @@ public class Player : MonoBehaviour
             _useProjectile001 = false;
             _useProjectile002 = false;
             _useProjectile004 = false;
+            CancelInvoke("NormalWeapon");
             Invoke("NormalWeapon", 6f);
             Destroy(other.gameObject);
         }
@@ -508,6 +510,7 @@ public class Player : MonoBehaviour
             _useProjectile001 = false;
             _useProjectile002 = false;
             _useProjectile003 = false;
+            CancelInvoke("NormalWeapon");
             Invoke("NormalWeapon", 6f);
             Destroy(other.gameObject);
         }

@@ -171,6 +171,8 @@ namespace UnityEngine
         // ---- Invoke and coroutines ----
         internal static void AddInvoke(MonoBehaviour mb, string method, float delay) =>
             invokes.Add((mb, method, time + delay, ++invokeOrder));
+        internal static void CancelInvoke(MonoBehaviour mb, string method) =>
+            invokes.RemoveAll(i => (object)i.target == mb && i.method == method);
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
