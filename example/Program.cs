@@ -40,7 +40,7 @@ help, quit";
     /// <summary>Sets the data folder (the save goes inside it), registers the scenes, opens "Start Menu".</summary>
     public static void Start(string dataFolder)
     {
-        Application.persistentDataPath = Directory.CreateDirectory(dataFolder).FullName.TrimEnd('/') + "/";
+        Application.persistentDataPath = Directory.CreateDirectory(dataFolder).FullName.TrimEnd('/');
         Engine.Reset();
         Scenes.Register();
         Engine.Boot("Start Menu");

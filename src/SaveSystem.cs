@@ -5,9 +5,8 @@ public static class SaveSystem
 {
     public static void SaveData(GameSession gameSession)
     {
-        // Save and load must build the same string: persistentDataPath followed directly by the
-        // file name.
-        string _path = Application.persistentDataPath + "player.met";
+        // Save and load must build the same string: the file name inside persistentDataPath.
+        string _path = Path.Combine(Application.persistentDataPath, "player.met");
         DataGameSession _data = new DataGameSession(gameSession);
 
         File.WriteAllText(_path, JsonUtility.ToJson(_data));
@@ -15,7 +14,7 @@ public static class SaveSystem
 
     public static DataGameSession LoadData()
     {
-        string _path = Application.persistentDataPath + "player.met";
+        string _path = Path.Combine(Application.persistentDataPath, "player.met");
 
         if (File.Exists(_path))
         {

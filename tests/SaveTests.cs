@@ -20,7 +20,7 @@ public class SaveTests
         session.LoadData();
         Assert.Equal((4200, true, true), (session._totalScore, session._UniverseOnePassed, session._itsrated));
 
-        File.WriteAllText(Application.persistentDataPath + "player.met", "{ not json");
+        File.WriteAllText(Game.Data + "/player.met", "{ not json");
         Assert.Null(SaveSystem.LoadData());
     }
 }
