@@ -241,10 +241,9 @@ public class Player : MonoBehaviour
                     _sprite.flipX = true;
                 }
 
-                // The clamped value is the new x coordinate.
-                float y = Mathf.Clamp(transform.position.x + x, _xMinPlayerPos, _xMaxPlayerPos);
+                float clampedX = Mathf.Clamp(transform.position.x + x, _xMinPlayerPos, _xMaxPlayerPos);
 
-                transform.position = new Vector2(y, transform.position.y);
+                transform.position = new Vector2(clampedX, transform.position.y);
                 // The animator only gets the magnitude; facing comes from flipX.
                 _anim.Move(x);
             }
