@@ -99,7 +99,7 @@ public class Snake : MonoBehaviour
     private void IsTimeToShoot()
     {
         _isTimeToShoot = true;
-        _lucesRojas.SetActive(false); ;
+        _lucesRojas.SetActive(false);
     }
 
     private void FireControl()
@@ -118,7 +118,7 @@ public class Snake : MonoBehaviour
     {
         // The next shot delay is drawn even when this shot is skipped, so the cycle goes on while
         // cards are open or a challenge is on.
-        float _T = Random.Range(_rangoDisparoMin, _rangoDisparoMax);
+        float _nextShotDelay = Random.Range(_rangoDisparoMin, _rangoDisparoMax);
         if (!_die && !_cardsAreOpen && !_isChallengeOn)
         {
             _venenoEffect.Stop();
@@ -127,7 +127,7 @@ public class Snake : MonoBehaviour
             GameObject _instance = Instantiate(_snakeAttack, new Vector3(Random.Range(-4.95f, 4.95f), 11.3f, 1f), Quaternion.identity);
         }
         _isTimeToShoot = false;
-        Invoke("IsTimeToShoot", _T);
+        Invoke("IsTimeToShoot", _nextShotDelay);
     }
 
     private void OnTriggerEnter2D(Collider2D other)
