@@ -89,7 +89,7 @@ public class Plataforma : MonoBehaviour
                 _moving = false;
                 Destroy(other.gameObject);
                 
-                GameObject _newSmallExplosion = Instantiate(_smallExplosionEffect, other.transform.position, Quaternion.identity) as GameObject;
+                GameObject _newSmallExplosion = Instantiate(_smallExplosionEffect, other.transform.position, Quaternion.identity);
                 Destroy(_newSmallExplosion, 3.7f);
                 
                 FindObjectOfType<Player>().AddMunitionChallenge(_munitionValue);
@@ -113,7 +113,7 @@ public class Plataforma : MonoBehaviour
                 Destroy(other.gameObject);
                 _animPlataforma.SetBool("Bloqueado", false);
 
-                GameObject _newSmallExplosion = Instantiate(_smallExplosionEffect, other.transform.position, Quaternion.identity) as GameObject;
+                GameObject _newSmallExplosion = Instantiate(_smallExplosionEffect, other.transform.position, Quaternion.identity);
                 Destroy(_newSmallExplosion, 3.7f);
 
                 // Stops the pending unlock so the restart timer cannot fire after the platform was
@@ -159,7 +159,7 @@ public class Plataforma : MonoBehaviour
     /// </summary>
     public void DestroyTimeOut()
     {
-        GameObject _newSmallExplosion = Instantiate(_smallExplosionTimeOut, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject _newSmallExplosion = Instantiate(_smallExplosionTimeOut, this.transform.position, Quaternion.identity);
         Destroy(_newSmallExplosion, 3.7f);
         Destroy(this.gameObject);
     }
