@@ -42,9 +42,9 @@ public class AdsManager : MonoBehaviour
     {
         _regularAd = new InterstitialAd(_regularAdID); //Establecemos el ad
 
-        AdRequest request = new AdRequest.Builder().Build(); //Creamos una peticin para crear una ad
+        AdRequest request = new AdRequest.Builder().Build(); //Creamos una petición para crear una ad
 
-        _regularAd.LoadAd(request); //Cargamos la peticin que hemos hecho
+        _regularAd.LoadAd(request); //Cargamos la petición que hemos hecho
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class AdsManager : MonoBehaviour
     {
         _regularAd.Show(); //La mostramos
 
-        _regularAd.Destroy(); //La eliminamos despus de enseasr
+        _regularAd.Destroy(); //La eliminamos después de enseñar
 
         RegularAd(); //Cargamos una nueva ad
     }
